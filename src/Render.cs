@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class Render : MonoBehaviour
+{
+    private Animator Anim;
+
+    public Render()
+    {
+    }
+
+    private void Start()
+    {
+        this.Anim = base.GetComponent<Animator>();
+    }
+
+    /// <summary>
+    /// Sets the Animator's "state" integer. Calling this before Start has run leaves Anim null.
+    /// </summary>
+    public void defautanimationstate(int state)
+    {
+        this.Anim.SetInteger("state", state);
+    }
+}
