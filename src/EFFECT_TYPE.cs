@@ -1,0 +1,7 @@
+public enum EFFECT_TYPE
+{
+    TIA,
+    NO_1,
+    NO_DOC,
+    NO_NGANG
+}
