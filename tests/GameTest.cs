@@ -20,6 +20,7 @@ public abstract class GameTest : IDisposable
         PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "jewel-tests-prefs.json");
         PlayerPrefs.DeleteAll();
         UnityEngine.Random.InitState(7);
+        Backend.Reset();
         Scenes.StartGame();
         EngineHost.Run(3.5f);
     }
