@@ -23,6 +23,9 @@ public class APIManager : MonoBehaviour
         {
             Instance = this;
             DontDestroyOnLoad(gameObject);
+            // A new run starts logged out of the backend; a kept Facebook login logs in again.
+            token = string.Empty;
+            isLogin = false;
         }
     }
 

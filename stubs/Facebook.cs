@@ -84,6 +84,13 @@ namespace Facebook.Unity
             return !string.IsNullOrEmpty(token) && token == PlayerPrefs.GetString(SavedToken, null) ? TestUserId : null;
         }
 
+        /// <summary>A new run of the game starts with the SDK not initialized and no login loaded.</summary>
+        internal static void Reset()
+        {
+            IsInitialized = false;
+            AccessToken.CurrentAccessToken = null;
+        }
+
         public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null)
         {
             IsInitialized = true;

@@ -26,7 +26,7 @@ namespace UnityEngine
         /// <summary>The scene's root objects, kept ones included.</summary>
         public static IReadOnlyList<GameObject> Roots { get { return roots; } }
 
-        /// <summary>Drops every object and starts the clock again.</summary>
+        /// <summary>Drops every object and starts the clock and the Facebook SDK again, as a new run.</summary>
         public static void Reset()
         {
             foreach (GameObject go in roots.ToArray()) DestroyNow(go);
@@ -37,6 +37,7 @@ namespace UnityEngine
             CurrentScene = null;
             Time.Reset();
             Input.Clear();
+            Facebook.Unity.FB.Reset();
         }
 
         /// <summary>Runs an action at the start of the next frame, as the engine's callbacks do.</summary>
