@@ -135,6 +135,7 @@ public class FacebookHandler : MonoBehaviour
 	public void FacebookLogout ()
 	{
 		FB.LogOut ();
+		APIService.Logout (APIManager.token);
 	}
 
 	/// <summary>

@@ -7,6 +7,9 @@ using static SceneKit;
 /// </summary>
 public static class LevelScene
 {
+    // The index of each world's first level in GameState.DataPlayer, as LevelHandler slices them.
+    static readonly int[] firstLevel = { 0, 30, 60, 105, 150, 210 };
+
     public static void Build()
     {
         LevelHandler level = Add<LevelHandler>("LevelHandler");
@@ -35,6 +38,20 @@ public static class LevelScene
         Button("btn_Play", level.UI_Level_Info, level.btn_Play_Click);
         Button("btn_Close", level.UI_Level_Info, level.btn_CloseLevelInfo_Click);
         level.Prb_User = EngineHost.MakePrefab(UserRow("User", null, false).gameObject);
+        OldLevelButton(level.Anchor);
+    }
+
+    /// <summary>The older level button, for the first level of the world; its BG is the button.</summary>
+    static void OldLevelButton(GameObject parent)
+    {
+        level old = Add<level>("level", parent);
+        old.BG = Sprite("BG", old.gameObject, "BG_Level");
+        old.BG.gameObject.AddComponent<UIButton>().enabled = false;
+        old.lbl_title = Label("lbl_title", old.gameObject);
+        old.lbl_owner = Label("lbl_owner", old.gameObject);
+        old.ListStar = Many("star", old.gameObject, 3, (n, p) => Sprite(n, p, "star_off"));
+        old.owner_avatar = Add<UI2DSprite>("owner_avatar", old.gameObject);
+        old.map_player = GameState.DataPlayer[firstLevel[LevelHandler.world]];
     }
 
     static GameObject LevelButton()
