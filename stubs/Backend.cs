@@ -25,7 +25,7 @@ public static class Backend
         Reset();
     }
 
-    /// <summary>Forgets everything posted; only the other players already on the server stay.</summary>
+    /// <summary>Forgets everything posted.</summary>
     public static void Reset()
     {
         sessions.Clear();
@@ -33,10 +33,6 @@ public static class Backend
         scores.Clear();
         synced.Clear();
         Tracked.Clear();
-        AddScore("100000000000002", "Anna", "A_L_1", 12000);
-        AddScore("100000000000003", "Bảo", "A_L_1", 9000);
-        AddScore("100000000000004", "Chen", "A_L_1", 4000);
-        AddScore("100000000000002", "Anna", "A_L_2", 8000);
     }
 
     /// <summary>Keeps a player's best score on a leaderboard, as SetScore does for a logged-in one.</summary>

@@ -6,6 +6,15 @@ using Xunit;
 
 public class BackendTests : GameTest
 {
+    /// <summary>Other players who scored on the server before this run.</summary>
+    public BackendTests()
+    {
+        Backend.AddScore("100000000000002", "Anna", "A_L_1", 12000);
+        Backend.AddScore("100000000000003", "Bảo", "A_L_1", 9000);
+        Backend.AddScore("100000000000004", "Chen", "A_L_1", 4000);
+        Backend.AddScore("100000000000002", "Anna", "A_L_2", 8000);
+    }
+
     static void LogIn()
     {
         Click("btn_LoginRead");
