@@ -1,3 +1,6 @@
+/// <summary>
+/// The effects that Effect shows: a spark, a bomb, a column blast and a row blast.
+/// </summary>
 public enum EFFECT_TYPE
 {
     TIA,

@@ -132,12 +132,35 @@ public static class Commands
         {
             Show(root, 0, sb);
         }
+        if (EngineHost.CurrentScene == ObjectTag.PLAY)
+        {
+            Board(sb);
+        }
         return sb.ToString();
+    }
+
+    /// <summary>The board in place of its objects: jewel types by row, the top row first.</summary>
+    static void Board(StringBuilder sb)
+    {
+        sb.Append("board (tap X Y; # cell effect, b bomb, - row blast, | column blast, * rainbow)\n ");
+        for (int x = 0; x < 7; x++) sb.Append("  ").Append(x).Append(' ');
+        for (int y = 8; y >= 0; y--)
+        {
+            sb.Append('\n').Append(y);
+            for (int x = 0; x < 7; x++)
+            {
+                GameObject go = JewelSpawn.JewelList[x, y];
+                Jewel j = go != null ? go.GetComponent<Jewel>() : null;
+                char mark = CellScript.map[x, y] > 10 ? '#' : j != null && j.PowerUp > 0 && j.PowerUp < 4 ? " b-|"[j.PowerUp] : ' ';
+                sb.Append("  ").Append(j == null ? '.' : j.type == 9 ? '*' : (char)('0' + j.type)).Append(mark);
+            }
+        }
+        sb.AppendLine();
     }
 
     static void Show(GameObject go, int depth, StringBuilder sb)
     {
-        if (!go.activeInHierarchy)
+        if (!go.activeInHierarchy || go.name == "Board")
         {
             return;
         }

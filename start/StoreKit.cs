@@ -27,7 +27,10 @@ public static class StoreKit
 
         store.UI_Booster = Panel("UI_Booster", store.gameObject, 0f);
         BoosterHandler booster = store.UI_Booster.AddComponent<BoosterHandler>();
-        Fill(booster);
+        booster.lbl_Destroy = Label("lbl_Destroy", Button("btn_Destroy", store.UI_Booster, booster.btn_Destroy_Click).gameObject, "0");
+        booster.lbl_Enchant = Label("lbl_Enchant", Button("btn_Enchant", store.UI_Booster, booster.btn_Enchant_Click).gameObject, "0");
+        booster.lbl_Respawn = Label("lbl_Respawn", Button("btn_Respawn", store.UI_Booster, booster.btn_Respawn_Click).gameObject, "0");
+        booster.lbl_Super = Label("lbl_Super", Button("btn_Super", store.UI_Booster, booster.btn_Super_Click).gameObject, "0");
         return store;
     }
 }
