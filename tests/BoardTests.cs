@@ -30,4 +30,164 @@ public class BoardTests : BoardTest
         Assert.Same(old[0, 1], J(0, 0));
         Assert.All(JewelSpawn.JewelList.Cast<GameObject>(), go => Assert.False(go.GetComponent<Jewel>().isMove));
     }
+
+    [Fact]
+    public void IdleBoardBlinksAHintAfterAFewSeconds()
+    {
+        Classic();
+        Plain();
+        Set(1, 0, 0);
+        Set(2, 1, 0);
+        Wait(10.5f);
+        Assert.Equal(101, J(2, 1).transform.Find("Render").GetComponent<Animator>().GetInteger("state"));
+        Assert.Equal(101, J(2, 0).transform.Find("Render").GetComponent<Animator>().GetInteger("state"));
+    }
+
+    [Fact]
+    public void ArcadeWithNoMoveLeftShowsTheMessageAndRespawns()
+    {
+        Arcade();
+        Plain();
+        Jewel old = J(0, 0);
+        Wait(8.5f);
+        Assert.Equal(1f, Alpha(Game.NoMoreMove));
+        Wait(3f);
+        Assert.Equal(0f, Alpha(Game.NoMoreMove));
+        Assert.True(old == null);
+        Supporter sp = new Supporter();
+        sp.SetVirtualJewel();
+        Assert.NotNull(sp.MoveSupportGameObject()[0]);
+        Assert.False(Game.IsLose);
+    }
+
+    [Fact]
+    public void ClassicWithNoMoveLeftLoses()
+    {
+        Classic();
+        Plain();
+        Wait(8.5f);
+        Assert.True(Game.IsLose);
+        Assert.Equal(1f, Alpha(Game.UI_Lose));
+    }
+
+    [Fact]
+    public void ArcadeTimeRunningOutLoses()
+    {
+        Arcade();
+        Wait(3f);
+        GameState.time = 0.5f;
+        Wait(1f);
+        Assert.True(Game.IsLose);
+        Assert.Equal(1f, Alpha(Game.UI_Lose));
+        Assert.Contains("sound: fail", Log.ToString());
+    }
+
+    [Fact]
+    public void ClearingTheLastCellEffectWinsSavesAndUnlocksTheNextLevel()
+    {
+        Arcade();
+        Plain();
+        CellScript.Cells[2, 3].GetComponent<Cell>().RemoveCellEffect();
+        CellScript.Cells[4, 3].GetComponent<Cell>().RemoveCellEffect();
+        CellScript.Cells[2, 5].GetComponent<Cell>().RemoveCellEffect();
+        Set(5, 5, 2);
+        Set(3, 6, 2);
+        Jewel covered = J(4, 5);
+        Swap(3, 6, 3, 5);
+        Assert.False(covered.isDestroy);
+        Assert.Equal(0, CellScript.map[4, 5]);
+        Wait(12f);
+        Assert.True(Game.IsWin);
+        Assert.Equal(1f, Alpha(Game.UI_Win));
+        long score = long.Parse(Game.lbl_WinInfo[0].text);
+        Assert.Equal((int)GameState.time * 500, long.Parse(Game.lbl_WinInfo[2].text));
+        Assert.True(score > long.Parse(Game.lbl_WinInfo[2].text));
+        Player saved = new PlayerPrefsSerializer().LoadPref()[0];
+        Assert.Equal(score, saved.HightScore);
+        Assert.True(saved.Stars >= 1);
+        Assert.False(new PlayerPrefsSerializer().LoadPref()[1].Locked);
+
+        Click("btn_Menu");
+        Wait(1.5f);
+        Assert.Equal(ObjectTag.LEVEL, EngineHost.CurrentScene);
+        Assert.True(Commands.Click("1"));
+    }
+
+    [Fact]
+    public void ClassicBarFullStartsTheNextStageAndKeepsTheBest()
+    {
+        Classic();
+        Wait(3f);
+        Plain();
+        Set(1, 0, 0);
+        Set(2, 1, 0);
+        Game.scorebar = 4950;
+        Swap(2, 1, 2, 0);
+        Wait(4f);
+        Assert.Equal(2, GameState.currentPlayer.Name);
+        Assert.Equal("2", Game.lbl_Level.text);
+        string best = PlayerPrefs.GetString("ClassicHightScore", "0");
+        Assert.True(long.Parse(best) >= 300);
+        Assert.Equal(best, Game.lbl_BestScore.text);
+    }
+
+    [Fact]
+    public void BoostersDestroyEnchantSuperAndRespawnEachSpendACharge()
+    {
+        PlayerPrefs.SetInt("BOOSTER_DESTROY", 2);
+        PlayerPrefs.SetInt("BOOSTER_ENCHANT", 1);
+        PlayerPrefs.SetInt("BOOSTER_SUPER", 1);
+        PlayerPrefs.SetInt("BOOSTER_RESPAWN", 1);
+        Arcade();
+        Jewel first = J(0, 0);
+        Click("btn_Destroy");
+        Commands.Tap(0, 0);
+        Assert.True(first.isDestroy);
+        Click("btn_Destroy");
+        Commands.Tap(2, 3);
+        Assert.Equal(0, CellScript.map[2, 3]);
+        Click("btn_Enchant");
+        Commands.Tap(6, 0);
+        Assert.Equal(1, J(6, 0).PowerUp);
+        Click("btn_Super");
+        Commands.Tap(6, 4);
+        Assert.Equal(9, J(6, 4).type);
+        Jewel kept = J(3, 8);
+        Click("btn_Respawn");
+        Wait(0.1f);
+        Assert.True(kept == null);
+        BoosterHandler booster = BoosterHandler.Instance;
+        Assert.Equal(0, booster.number_destroy + booster.number_enchant + booster.number_super + booster.number_respawn);
+        Assert.Equal("0", booster.lbl_Destroy.text);
+    }
+
+    [Fact]
+    public void PauseAndResumeByButtonAndEscapeThenRestartAndMenu()
+    {
+        Classic();
+        Click("btn_Pause");
+        Wait(0.3f);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(1f, Alpha(Game.UI_Pause));
+        Click("btn_Resume");
+        Wait(0.3f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(0f, Alpha(Game.UI_Pause));
+        Commands.Key("escape");
+        Wait(0.3f);
+        Assert.True(GameManager.isPause);
+        Commands.Key("escape");
+        Assert.False(GameManager.isPause);
+        Click("btn_Pause");
+        Wait(0.3f);
+        Click("btn_Restart");
+        Wait(1f);
+        Assert.Equal(ObjectTag.PLAY, EngineHost.CurrentScene);
+        Assert.Equal(1f, Time.timeScale);
+        Click("btn_Pause");
+        Wait(0.3f);
+        Click("btn_Menu");
+        Wait(1f);
+        Assert.Equal(ObjectTag.HOME, EngineHost.CurrentScene);
+    }
 }
