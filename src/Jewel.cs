@@ -148,6 +148,10 @@ public class Jewel : MonoBehaviour
             GameManager.Instance.timeinc(1);
         }
 
+        if (PowerUp > 0)
+        {
+            Sound.Instance.boom();
+        }
         if (PowerUp == 1)
         {
             Effect.Instance.SpawnEffect(transform.position, EFFECT_TYPE.NO_1, type);

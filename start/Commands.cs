@@ -144,6 +144,7 @@ public static class Commands
     {
         sb.Append("board (tap X Y; # cell effect, b bomb, - row blast, | column blast, * rainbow)\n ");
         for (int x = 0; x < 7; x++) sb.Append("  ").Append(x).Append(' ');
+        string hint = string.Empty;
         for (int y = 8; y >= 0; y--)
         {
             sb.Append('\n').Append(y);
@@ -153,9 +154,10 @@ public static class Commands
                 Jewel j = go != null ? go.GetComponent<Jewel>() : null;
                 char mark = CellScript.map[x, y] > 10 ? '#' : j != null && j.PowerUp > 0 && j.PowerUp < 4 ? " b-|"[j.PowerUp] : ' ';
                 sb.Append("  ").Append(j == null ? '.' : j.type == 9 ? '*' : (char)('0' + j.type)).Append(mark);
+                if (j != null && go.transform.Find("Render").GetComponent<Animator>().GetInteger("state") == 101) hint += " " + x + "," + y;
             }
         }
-        sb.AppendLine();
+        sb.AppendLine(hint.Length > 0 ? "\nhint (blinking):" + hint : string.Empty);
     }
 
     static void Show(GameObject go, int depth, StringBuilder sb)

@@ -39,8 +39,7 @@ public class BoardTests : BoardTest
         Set(1, 0, 0);
         Set(2, 1, 0);
         Wait(10.5f);
-        Assert.Equal(101, J(2, 1).transform.Find("Render").GetComponent<Animator>().GetInteger("state"));
-        Assert.Equal(101, J(2, 0).transform.Find("Render").GetComponent<Animator>().GetInteger("state"));
+        Assert.Contains("hint (blinking): 1,0 2,0", Commands.Show());
     }
 
     [Fact]

@@ -57,7 +57,8 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public Dictionary<string, int> integers = new Dictionary<string, int>();
+        // Each copy has its own parameters: Instantiate does not share them with the prefab.
+        [System.NonSerialized] public Dictionary<string, int> integers = new Dictionary<string, int>();
 
         public void SetInteger(string name, int value) { integers[name] = value; }
 
