@@ -16,9 +16,9 @@ public class BoardRulesTests : BoardTest
         Assert.Equal(new[] { new Vector2(2, 0), new Vector2(1, 0), new Vector2(0, 0), new Vector2(3, 0) }, JewelController.RowChecker(0, 0, 2));
         Assert.Equal(new[] { new Vector2(2, 1), new Vector2(2, 2) }, JewelController.ColumnChecker(0, 2, 1));
 
-        // Moving (2, 1) right leaves its column's 0 behind it: no line, so both go back.
+        // Moving the 0 of (2, 1) right leaves the 0s of (1, 1) and (4, 1) apart: no line, both go back.
+        Set(1, 1, 0);
         Set(2, 1, 0);
-        Set(3, 1, 1);
         Set(4, 1, 0);
         Jewel moved = J(2, 1);
         Swap(2, 1, 3, 1);
