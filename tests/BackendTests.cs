@@ -165,17 +165,6 @@ public class BackendTests : GameTest
     }
 
     [Fact]
-    public void SetScoreShowsInLevelInfo()
-    {
-        LogIn();
-        APIService.SetScore(APIManager.token, "A_L_1", "10000");
-        OpenLevelMap();
-        Click("0");
-        Wait(0.1f);
-        Assert.Equal("2 Test User 10000", Rows()[0].lbl_Rank.text + " " + Rows()[0].lbl_Name.text + " " + Rows()[0].lbl_Score.text);
-    }
-
-    [Fact]
     public void EveryTrackingCallReachesBackend()
     {
         OpenLevelMap();

@@ -84,6 +84,8 @@ public class BoardTests : BoardTest
     [Fact]
     public void ClearingTheLastCellEffectWinsSavesAndUnlocksTheNextLevel()
     {
+        Click("btn_LoginRead");
+        Wait(0.1f);
         Arcade();
         Plain();
         CellScript.Cells[2, 3].GetComponent<Cell>().RemoveCellEffect();
@@ -109,6 +111,11 @@ public class BoardTests : BoardTest
         Click("btn_Menu");
         Wait(1.5f);
         Assert.Equal(ObjectTag.LEVEL, EngineHost.CurrentScene);
+        Assert.Contains("request: SetScore", Log.ToString());
+        Click("0");
+        Wait(0.1f);
+        Assert.Equal("Owner:" + Facebook.Unity.FB.TestUserName, LevelHandler.Instance.TopPlayer.lbl_Name.text);
+        Assert.Equal("Score:" + score, LevelHandler.Instance.TopPlayer.lbl_Score.text);
         Assert.True(Commands.Click("1"));
     }
 

@@ -82,4 +82,31 @@ public class StoreTests : GameTest
         Assert.Contains("WATCH_ADS ", Backend.Tracked);
         Assert.Contains("no reward video ready", Log.ToString());
     }
+
+    [Fact]
+    public void ABoughtBoosterReachesPlayAndEscapeClosesTheStoreThereFirst()
+    {
+        OpenStoreWith(5);
+        Click("btn_BuyDestroy");
+        Click("btn_CloseStore");
+        Wait(0.6f);
+        Click("btn_Classic");
+        Wait(8f);
+        Assert.Equal(1, BoosterHandler.Instance.number_destroy);
+        Assert.Equal("1", BoosterHandler.Instance.lbl_Destroy.text);
+
+        Click("btn_Pause");
+        Wait(0.3f);
+        Assert.Equal(0f, Time.timeScale);
+        Click("btn_Store");
+        Wait(0.6f);
+        Assert.True(StoreHandler.Instance.isOpen);
+        Input.PressKey(KeyCode.Escape);
+        Wait(0.6f);
+        Assert.False(StoreHandler.Instance.isOpen);
+        Assert.Equal(0f, Alpha(StoreHandler.Instance.UI_Store));
+        Assert.False(GameManager.isPause);
+        Assert.True(GameManager.Instance.isRun);
+        Assert.Equal(1f, Time.timeScale);
+    }
 }
