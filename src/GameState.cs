@@ -26,7 +26,7 @@ public class GameState : MonoBehaviour
     public static int countShowRate = 0;
 
     // The first level of each world, and the end of the last one, as LevelHandler slices them.
-    static readonly int[] worldStart = { 0, 30, 60, 105, 150, 210, 297 };
+    public static readonly int[] worldStart = { 0, 30, 60, 105, 150, 210, 297 };
 
     void Awake()
     {

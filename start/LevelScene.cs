@@ -7,9 +7,6 @@ using static SceneKit;
 /// </summary>
 public static class LevelScene
 {
-    // The index of each world's first level in GameState.DataPlayer, as LevelHandler slices them.
-    static readonly int[] firstLevel = { 0, 30, 60, 105, 150, 210 };
-
     public static void Build()
     {
         LevelHandler level = Add<LevelHandler>("LevelHandler");
@@ -51,7 +48,7 @@ public static class LevelScene
         old.lbl_owner = Label("lbl_owner", old.gameObject);
         old.ListStar = Many("star", old.gameObject, 3, (n, p) => Sprite(n, p, "star_off"));
         old.owner_avatar = Add<UI2DSprite>("owner_avatar", old.gameObject);
-        old.map_player = GameState.DataPlayer[firstLevel[LevelHandler.world]];
+        old.map_player = GameState.DataPlayer[GameState.worldStart[LevelHandler.world]];
     }
 
     static GameObject LevelButton()

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -60,29 +59,6 @@ public static class SceneKit
     public static GameObject Prefab(string name)
     {
         return EngineHost.MakePrefab(new GameObject(name));
-    }
-
-    /// <summary>
-    /// Gives each unset public GameObject or component field of the script a new child named after
-    /// the field, as the editor's wiring would.
-    /// </summary>
-    public static void Fill(MonoBehaviour script)
-    {
-        foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-        {
-            if (f.GetValue(script) is UnityEngine.Object o && o)
-            {
-                continue;
-            }
-            if (f.FieldType == typeof(GameObject))
-            {
-                f.SetValue(script, Obj(f.Name, script.gameObject));
-            }
-            else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && f.FieldType != typeof(Transform))
-            {
-                f.SetValue(script, Obj(f.Name, script.gameObject).AddComponent(f.FieldType));
-            }
-        }
     }
 
     public static T[] Many<T>(string name, GameObject parent, int count, Func<string, GameObject, T> make)

@@ -72,12 +72,6 @@ public class JSONObject
         }
     }
 
-    public int Count { get { return list.Count; } }
-
-    public bool IsArray { get { return type == Type.ARRAY; } }
-
-    public JSONObject this[int index] { get { return list[index]; } }
-
     public bool HasField(string name)
     {
         return type == Type.OBJECT && keys.Contains(name);

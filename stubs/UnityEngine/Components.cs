@@ -72,11 +72,7 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-
         public void PlayOneShot(AudioClip audioClip) { Debug.Log("sound: " + (audioClip == null ? "none" : audioClip.name)); }
-
-        public void Play() { PlayOneShot(clip); }
     }
 
     public class Texture2D : Object
@@ -93,8 +89,6 @@ namespace UnityEngine
 
         /// <summary>The blank picture's bytes: nothing was drawn.</summary>
         public byte[] EncodeToJPG() { return new byte[0]; }
-
-        public bool LoadImage(byte[] data) { return true; }
     }
 
     public class Sprite : Object

@@ -138,10 +138,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-
-        public static void LogWarning(object message) { Console.WriteLine("warning: " + message); }
-
-        public static void LogError(object message) { Console.WriteLine("error: " + message); }
     }
 
     public static class Application

@@ -11,8 +11,6 @@ namespace UnityEngine
 
         public void AddField(string fieldName, string value) { fields[fieldName] = value; }
 
-        public void AddField(string fieldName, int i) { fields[fieldName] = i.ToString(); }
-
         public void AddBinaryData(string fieldName, byte[] contents, string fileName) { files[fieldName] = contents; }
     }
 
