@@ -142,7 +142,7 @@ public static class Commands
     /// <summary>The board in place of its objects: jewel types by row, the top row first.</summary>
     static void Board(StringBuilder sb)
     {
-        sb.Append("board (tap X Y; # cell effect, b bomb, - row blast, | column blast, * rainbow)\n ");
+        sb.Append("board (tap X Y; # cell effect, b bomb, - row blast, | column blast, * rainbow, > selected)\n ");
         for (int x = 0; x < 7; x++) sb.Append("  ").Append(x).Append(' ');
         string hint = string.Empty;
         for (int y = 8; y >= 0; y--)
@@ -153,7 +153,7 @@ public static class Commands
                 GameObject go = JewelSpawn.JewelList[x, y];
                 Jewel j = go != null ? go.GetComponent<Jewel>() : null;
                 char mark = CellScript.map[x, y] > 10 ? '#' : j != null && j.PowerUp > 0 && j.PowerUp < 4 ? " b-|"[j.PowerUp] : ' ';
-                sb.Append("  ").Append(j == null ? '.' : j.type == 9 ? '*' : (char)('0' + j.type)).Append(mark);
+                sb.Append(' ').Append(CellScript.Border(new Vector2(x, y)) != null ? '>' : ' ').Append(j == null ? '.' : j.type == 9 ? '*' : (char)('0' + j.type)).Append(mark);
                 if (j != null && go.transform.Find("Render").GetComponent<Animator>().GetInteger("state") == 101) hint += " " + x + "," + y;
             }
         }

@@ -15,6 +15,7 @@ public static class PlayScene
 
         game.Anchor = Panel("Anchor", root, 0f);
         game.BG_Play = Sprite("BG_Play", game.Anchor);
+        Add<Screenresuluton>("Screenresuluton").cube = game.BG_Play.gameObject;
         Button("btn_Pause", game.Anchor, game.btn_Pause_Click);
         game.lbl_Score = Label("lbl_Score", game.Anchor, "0");
         game.lbl_BestScore = Label("lbl_BestScore", game.Anchor, "0");

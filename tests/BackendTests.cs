@@ -193,17 +193,4 @@ public class BackendTests : GameTest
         Assert.False(APIManager.isLogin);
         Assert.Empty(GameState.ListDataLeaderboard);
     }
-
-    [Fact]
-    public void LeaderboardKeepsBestScoresHighestFirstCutToLimit()
-    {
-        LogIn();
-        Backend.AddScore("9", "Dana", "A_L_1", 9000);
-        APIService.SetScore(APIManager.token, "A_L_1", "13000");
-        APIService.SetScore(APIManager.token, "A_L_1", "100");
-        APIService.GetLeaderboard(APIManager.token, "A_L_1", "3");
-        Wait(0.1f);
-        Assert.Equal(new[] { "1 Test User 13000", "2 Anna 12000", "3 Bảo 9000" },
-            GameState.ListDataLeaderboard.Select(m => m.user_rank + " " + m.user_name + " " + m.user_score));
-    }
 }

@@ -43,6 +43,24 @@ public class BoardTests : BoardTest
     }
 
     [Fact]
+    public void BoardViewMarksTheSelectedJewelUntilItsSwap()
+    {
+        Arcade();
+        Plain();
+        Commands.Tap(0, 0);
+        Assert.Contains("\n0 >0 ", Commands.Show());
+        Commands.Tap(1, 0);
+        Assert.DoesNotContain(">", Commands.Show().Split("selected)")[1]);
+    }
+
+    [Fact]
+    public void PlayFitsItsBackgroundToTheScreenRatio()
+    {
+        Classic();
+        Assert.Equal(1f + 1.7791667f - 1280f / 720f, Game.BG_Play.transform.localScale.x, 5);
+    }
+
+    [Fact]
     public void ArcadeWithNoMoveLeftShowsTheMessageAndRespawns()
     {
         Arcade();
