@@ -1375,7 +1375,7 @@ public class GameManager : MonoBehaviour
         {
             APIService.SetScore(APIManager.token, "C_L", GameState.currentPlayer.Name.ToString());            
         }
-        APIService.Tracking(SystemInfo.deviceModel, TRACKING.CLASSIC_LEVEL_DONE, GameState.currentPlayer.Level.ToString());
+        APIService.Tracking(SystemInfo.deviceModel, TRACKING.CLASSIC_LEVEL_DONE, GameState.currentPlayer.Name.ToString());
 
         yield return new WaitForSeconds(0.5f);
         supportTimeRp = 5;
@@ -1448,7 +1448,7 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            APIService.Tracking(SystemInfo.deviceModel, TRACKING.CLASSIC_LEVEL_LOSE, GameState.currentPlayer.Level.ToString());
+            APIService.Tracking(SystemInfo.deviceModel, TRACKING.CLASSIC_LEVEL_LOSE, GameState.currentPlayer.Name.ToString());
             lbl_LoseInfo[1].text = PlayerPrefs.GetString("ClassicHightScore", "0");
         }
         TweenAlpha.Begin(UI_Lose, 0.15f, 1, 0);

@@ -85,6 +85,7 @@ public class BoardTests : BoardTest
         Wait(8.5f);
         Assert.True(Game.IsLose);
         Assert.Equal(1f, Alpha(Game.UI_Lose));
+        Assert.Contains("CLASSIC_LEVEL_LOSE 1", Backend.Tracked);
     }
 
     [Fact]
@@ -150,6 +151,7 @@ public class BoardTests : BoardTest
         Wait(4f);
         Assert.Equal(2, GameState.currentPlayer.Name);
         Assert.Equal("2", Game.lbl_Level.text);
+        Assert.Contains("CLASSIC_LEVEL_DONE 1", Backend.Tracked);
         string best = PlayerPrefs.GetString("ClassicHightScore", "0");
         Assert.True(long.Parse(best) >= 300);
         Assert.Equal(best, Game.lbl_BestScore.text);
