@@ -212,6 +212,7 @@ public class FacebookHandler : MonoBehaviour
 		tex.ReadPixels (new Rect (0, 0, width, height), 0, 0);
 		tex.Apply ();
 		byte[] screenshot = tex.EncodeToJPG ();
+		Destroy (tex);
 		
 		var wwwForm = new WWWForm ();
 		wwwForm.AddBinaryData ("image", screenshot, "Screenshot.jpg");
@@ -254,12 +255,17 @@ public class FacebookHandler : MonoBehaviour
 	public void OnOpenPage ()
 	{
 		FB.LogAppEvent ("OnOpenPage");
+		StartCoroutine (OpenPage ());
+	}
 
-		float openTime = Time.timeSinceLevelLoad;
+	private IEnumerator OpenPage ()
+	{
+		float openTime = Time.realtimeSinceStartup;
 		Application.OpenURL (facebookApp);
-		// If the app link opened, the game is usually paused and this check sees time has passed;
-		// otherwise it falls back to the web page within one second.
-		if (Time.timeSinceLevelLoad - openTime <= 1f) {
+		// Checked half a second later: if the app link opened, the game was paused meanwhile and
+		// more real time has passed; otherwise it falls back to the web page.
+		yield return new WaitForSeconds (0.5f);
+		if (Time.realtimeSinceStartup - openTime <= 1f) {
 			Application.OpenURL (facebookAddress);
 		}
 	}

@@ -923,9 +923,11 @@ public class GameManager : MonoBehaviour
         Sound.Instance.click();
         TweenAlpha.Begin(UI_Pause, 0.15f, 1, 0);
         yield return new WaitForSeconds(0.15f);
-        // Time scale is zeroed only after the fade has finished. WaitForSeconds uses scaled time,
-        // so with a time scale of 0 the 0.15 s fade could never be waited out.
-        Time.timeScale = 0;
+        // Time scale is zeroed only after the fade has finished, and only if the game was not
+        // resumed meanwhile. WaitForSeconds uses scaled time, so with a time scale of 0 the 0.15 s
+        // fade could never be waited out.
+        if (isPause)
+            Time.timeScale = 0;
     }
 
     IEnumerator OnLoadingHome()
@@ -1449,6 +1451,10 @@ public class GameManager : MonoBehaviour
         else
         {
             APIService.Tracking(SystemInfo.deviceModel, TRACKING.CLASSIC_LEVEL_LOSE, GameState.currentPlayer.Name.ToString());
+            if (GameState.score > long.Parse(PlayerPrefs.GetString("ClassicHightScore", "0")))
+            {
+                PlayerPrefs.SetString("ClassicHightScore", GameState.score.ToString());
+            }
             lbl_LoseInfo[1].text = PlayerPrefs.GetString("ClassicHightScore", "0");
         }
         TweenAlpha.Begin(UI_Lose, 0.15f, 1, 0);

@@ -218,6 +218,7 @@ public class LevelHandler : AvatarHandler
     public void btn_Play_Click()
     {
         Sound.Instance.click();
+        isBack = true;
         StopAllCoroutines();
         StartCoroutine(OnLoadLevel());
     }

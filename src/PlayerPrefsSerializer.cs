@@ -33,6 +33,10 @@ public class PlayerPrefsSerializer
     public List<Player> LoadPref()
     {
         string loadStringDataFromPlayerPrefs = PlayerPrefs.GetString(key);
+        if (string.IsNullOrEmpty(loadStringDataFromPlayerPrefs))
+        {
+            return new List<Player>();
+        }
 
         StringReader reader = new StringReader(loadStringDataFromPlayerPrefs);
 

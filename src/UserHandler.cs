@@ -80,8 +80,8 @@ public class UserHandler : AvatarHandler
             Debug.Log(gameObject.name);
             return;
         }
-        // Ranks are compared as strings, and only "1" to "3" get a colour; other ranks keep their
-        // previous colour, so a reused row can keep a top-three tint.
+        // Ranks are compared as strings, and only "1" to "3" get a colour; other ranks get the
+        // plain white back, so a reused row loses a top-three tint.
         switch (mu.user_rank)
         {
             case "1":
@@ -100,6 +100,9 @@ public class UserHandler : AvatarHandler
                 lbl_Score.color = Color.green;
                 break;
             default:
+                lbl_Rank.color = Color.white;
+                lbl_Name.color = Color.white;
+                lbl_Score.color = Color.white;
                 break;
         }
 

@@ -102,8 +102,11 @@ public class WorldHandler : MonoBehaviour {
     public void btn_Back_Click()
     {
         Sound.Instance.click();
-        isBack = true;
-        StartCoroutine(OnLoadingHome());
+        if (!isBack)
+        {
+            isBack = true;
+            StartCoroutine(OnLoadingHome());
+        }
     }
 
     public void btn_World_Click()
@@ -112,7 +115,6 @@ public class WorldHandler : MonoBehaviour {
         // The button's GameObject name selects the world; "6" opens the store page, and unknown
         // names do nothing.
         string name = UIButton.current.name;
-        Sound.Instance.click();
         switch (name)
         {
             case "0":

@@ -106,7 +106,10 @@ public class BackendTests : GameTest
     public void PageOpensAppLinkThenWebPage()
     {
         Click("btn_Page");
-        Assert.Contains("open url: fb://profile/\nopen url: https://www.facebook.com/", Log.ToString().Replace("\r", ""));
+        Assert.Contains("open url: fb://profile/", Log.ToString());
+        Assert.DoesNotContain("open url: https://www.facebook.com/", Log.ToString());
+        Wait(0.6f);
+        Assert.Contains("open url: https://www.facebook.com/", Log.ToString());
     }
 
     [Fact]

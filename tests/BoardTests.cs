@@ -82,10 +82,13 @@ public class BoardTests : BoardTest
     {
         Classic();
         Plain();
+        GameState.score = 700;
         Wait(8.5f);
         Assert.True(Game.IsLose);
         Assert.Equal(1f, Alpha(Game.UI_Lose));
         Assert.Contains("CLASSIC_LEVEL_LOSE 1", Backend.Tracked);
+        Assert.Equal("700", PlayerPrefs.GetString("ClassicHightScore", "0"));
+        Assert.Equal("700", Game.lbl_LoseInfo[1].text);
     }
 
     [Fact]

@@ -106,6 +106,8 @@ public class NavigationTests : GameTest
         Assert.True(GameState.DataPlayer[2].Locked);
         Assert.Equal(1, GameState.DataPlayer[30].Name);
         Assert.Equal(31, GameState.DataPlayer[30].Level);
+        PlayerPrefs.DeleteAll();
+        Assert.Empty(new PlayerPrefsSerializer().LoadPref());
     }
 
     [Fact]
