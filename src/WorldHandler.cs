@@ -92,6 +92,8 @@ public class WorldHandler : MonoBehaviour {
 
     IEnumerator OnLoadingChooseLevel()
     {
+        // Set here so an Escape or back press during the fade does not start a second scene load.
+        isBack = true;
         TweenAlpha.Begin(Anchor, 0.5f, 0, 0);
         yield return new WaitForSeconds(0.5f);
         SceneManager.LoadSceneAsync(ObjectTag.LEVEL);
