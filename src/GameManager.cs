@@ -34,10 +34,10 @@ public class GameManager : MonoBehaviour
     private bool isSP;
     private bool isLockClick;
     private GameObject[] SupportObj = new GameObject[2];
-    private float postmp = -1;
-    private float postmp1 = -1;
-    private float postmp3 = -1;
-    private float postmp4 = -1;   
+    private float obj1X = -1;
+    private float obj2X = -1;
+    private float obj1Y = -1;
+    private float obj2Y = -1;   
     public static float supportTime = 3;
     private Supporter sp;
     public static float supportTimeRp = 1.5f;
@@ -286,8 +286,8 @@ public class GameManager : MonoBehaviour
                         else if (Pointer.name.Contains("Cell-") && BoosterHandler.Instance.isDestroy)//neu Booster phan huy thi day con chim ra khoi ABYSS ^.^
                         {
                             Effect.Instance.SpawnEffect(Pointer.transform.position, EFFECT_TYPE.TIA, 0);
-                            Cell tmpchim = Pointer.GetComponentInParent<Cell>();
-                            tmpchim.RemoveCellEffect();
+                            Cell cell = Pointer.GetComponentInParent<Cell>();
+                            cell.RemoveCellEffect();
                             BoosterHandler.Instance.number_destroy -= 1;
                             BoosterHandler.Instance.isDestroy = false;
                             return;
@@ -402,17 +402,17 @@ public class GameManager : MonoBehaviour
     //hoan doi vi tri luon project
     void JewelSwap(GameObject obj1, GameObject obj2)
     {
-        this.postmp = (int)obj1.transform.localPosition.x;
-        this.postmp1 = (int)obj2.transform.localPosition.x;
-        this.postmp3 = (int)obj1.transform.localPosition.y;
-        this.postmp4 = (int)obj2.transform.localPosition.y;
+        this.obj1X = (int)obj1.transform.localPosition.x;
+        this.obj2X = (int)obj2.transform.localPosition.x;
+        this.obj1Y = (int)obj1.transform.localPosition.y;
+        this.obj2Y = (int)obj2.transform.localPosition.y;
 
-        obj1.GetComponent<Jewel>().X = (int)this.postmp1;
-        obj2.GetComponent<Jewel>().X = (int)this.postmp;
+        obj1.GetComponent<Jewel>().X = (int)this.obj2X;
+        obj2.GetComponent<Jewel>().X = (int)this.obj1X;
 
         //y - 2
-        obj1.GetComponent<Jewel>().Y = (int)this.postmp4;
-        obj2.GetComponent<Jewel>().Y = (int)this.postmp3;
+        obj1.GetComponent<Jewel>().Y = (int)this.obj2Y;
+        obj2.GetComponent<Jewel>().Y = (int)this.obj1Y;
     }
 
     /// <summary>
@@ -1160,13 +1160,13 @@ public class GameManager : MonoBehaviour
             Time.timeScale = 1;
             // Restarting classic mode always goes back to stage 1, carrying over only the stored
             // best score.
-            Player hka = new Player();
-            hka.HightScore = long.Parse(PlayerPrefs.GetString("ClassicHightScore", "0"));
-            hka.Level = 0;
-            hka.Name = 1;
-            hka.Stars = 0;
-            hka.Locked = false;
-            GameState.currentPlayer = hka;
+            Player stage = new Player();
+            stage.HightScore = long.Parse(PlayerPrefs.GetString("ClassicHightScore", "0"));
+            stage.Level = 0;
+            stage.Name = 1;
+            stage.Stars = 0;
+            stage.Locked = false;
+            GameState.currentPlayer = stage;
             GameState.Mode = 0;
             GameState.score = 0;
             StartCoroutine(OnLoadingPlay());
@@ -1395,15 +1395,15 @@ public class GameManager : MonoBehaviour
         AdMobHandler.Instance.OnShowInterstitial();
 
         //Restart 
-        Player hka = new Player();
-        hka.HightScore = long.Parse(PlayerPrefs.GetString("ClassicHightScore", "0"));
-        hka.Level = 0;
+        Player stage = new Player();
+        stage.HightScore = long.Parse(PlayerPrefs.GetString("ClassicHightScore", "0"));
+        stage.Level = 0;
         // Classic mode moves to the next stage by reloading the play scene with Name raised by
         // one.
-        hka.Name = GameState.currentPlayer.Name + 1;
-        hka.Stars = 0;
-        hka.Locked = true;
-        GameState.currentPlayer = hka;
+        stage.Name = GameState.currentPlayer.Name + 1;
+        stage.Stars = 0;
+        stage.Locked = true;
+        GameState.currentPlayer = stage;
         GameState.Mode = 0;
         
         StartCoroutine(OnLoadingPlay());

@@ -50,13 +50,13 @@ public class HomeHandler : MonoBehaviour
     {
         Sound.Instance.click();
         // Set up as GameManager.btn_Restart_Click does: stage 1, carrying the stored best score.
-        Player hka = new Player();
-        hka.HightScore = long.Parse(PlayerPrefs.GetString("ClassicHightScore", "0"));
-        hka.Level = 0;
-        hka.Name = 1;
-        hka.Stars = 0;
-        hka.Locked = false;
-        GameState.currentPlayer = hka;
+        Player stage = new Player();
+        stage.HightScore = long.Parse(PlayerPrefs.GetString("ClassicHightScore", "0"));
+        stage.Level = 0;
+        stage.Name = 1;
+        stage.Stars = 0;
+        stage.Locked = false;
+        GameState.currentPlayer = stage;
         GameState.Mode = (int)PlayMode.CLASSIC;
         GameState.score = 0;
         StartCoroutine(OnLoadingScene(ObjectTag.PLAY));
