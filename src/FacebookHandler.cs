@@ -249,7 +249,7 @@ public class FacebookHandler : MonoBehaviour
 	private void AppInviteCallback (IAppInviteResult result)
 	{
 		// Handle post
-		Debug.Log ((result as IResult).RawResult);
+		Debug.Log (result.RawResult);
 	}
 		
 	public void OnOpenPage ()

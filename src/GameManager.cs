@@ -148,7 +148,7 @@ public class GameManager : MonoBehaviour
         {
             // In arcade mode the bar is value * time left, which maps the full time to 1 and zero
             // to 0. With 60 s it starts at 1, and at 30 s left it shows 0.5.
-            this.value = 1f / (float)GameState.time;
+            this.value = 1f / GameState.time;
             
         }
         else
@@ -495,11 +495,9 @@ public class GameManager : MonoBehaviour
         Vector2 j1pos = obj1.GetComponent<Jewel>().PosMap;
         Vector2 j2pos = obj2.GetComponent<Jewel>().PosMap;
         int type1 = obj1.GetComponent<Jewel>().type;
-        List<Vector2> temprow = new List<Vector2>();
-        List<Vector2> tempcolumn = new List<Vector2>();
 
-        temprow = JewelController.RowChecker(type1, (int)j2pos.y, (int)j2pos.x);
-        tempcolumn = JewelController.ColumnChecker(type1, (int)j2pos.x, (int)j2pos.y);
+        List<Vector2> temprow = JewelController.RowChecker(type1, (int)j2pos.y, (int)j2pos.x);
+        List<Vector2> tempcolumn = JewelController.ColumnChecker(type1, (int)j2pos.x, (int)j2pos.y);
 
         // Both swapped positions are dropped so that neither piece counts itself or its partner
         // toward the line. Only other cells of type1 remain.
@@ -1098,12 +1096,11 @@ public class GameManager : MonoBehaviour
             PlayerPrefsSerializer prefs = new PlayerPrefsSerializer();
             prefs.Maps = prefs.LoadPref();
             prefs.Update(GameState.currentPlayer.Level, GameState.currentPlayer);
-            Player tmp = new Player();
-            tmp = prefs.Maps[(int)GameState.currentPlayer.Level];
+            Player tmp = prefs.Maps[GameState.currentPlayer.Level];
             tmp.Locked = false;
             if (GameState.currentPlayer.Level < 297)
             {
-                prefs.Update((int)GameState.currentPlayer.Level + 1, tmp);
+                prefs.Update(GameState.currentPlayer.Level + 1, tmp);
                 GameState.DataPlayer[GameState.currentPlayer.Level].Locked = false;
             }
         }

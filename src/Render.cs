@@ -10,7 +10,7 @@ public class Render : MonoBehaviour
 
     private void Start()
     {
-        this.Anim = base.GetComponent<Animator>();
+        this.Anim = GetComponent<Animator>();
     }
 
     /// <summary>

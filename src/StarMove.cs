@@ -19,7 +19,7 @@ public class StarMove : MonoBehaviour
         // Lifetime is 0.74 + 1.5 = 2.24 s, whether or not the star has arrived.
         yield return new WaitForSeconds(0.74f);
         yield return new WaitForSeconds(1.5f);
-        Destroy(base.gameObject);
+        Destroy(gameObject);
     }
 
     void Update ()
@@ -30,14 +30,14 @@ public class StarMove : MonoBehaviour
         this.Y = GameManager.Instance.starwin.transform.position.y;
         if (this.X != -1f)
         {
-            if (this.X != base.transform.localPosition.x)
+            if (this.X != transform.localPosition.x)
             {
                 this.MoveToX(this.X);
             }
         }
         if (this.Y != -1f)
         {
-            if (this.Y != base.transform.localPosition.y)
+            if (this.Y != transform.localPosition.y)
             {
                 this.MoveToY(this.Y);
             }
@@ -48,20 +48,20 @@ public class StarMove : MonoBehaviour
     {
         // Snaps to the target once within 0.15. At 60 fps a step is about 6/60 = 0.1, below 0.15,
         // so it cannot jump past the target.
-        if (Mathf.Abs((float)(x - base.transform.localPosition.x)) > 0.15)
+        if (Mathf.Abs(x - transform.localPosition.x) > 0.15)
         {
-            if (base.transform.localPosition.x > x)
+            if (transform.localPosition.x > x)
             {
-                base.transform.localPosition -= new Vector3((float)(Time.smoothDeltaTime * 6f), 0f, 0f);
+                transform.localPosition -= new Vector3(Time.smoothDeltaTime * 6f, 0f, 0f);
             }
-            else if (base.transform.localPosition.x < x)
+            else if (transform.localPosition.x < x)
             {
-                base.transform.localPosition += new Vector3((float)(Time.smoothDeltaTime * 6f), 0f, 0f);
+                transform.localPosition += new Vector3(Time.smoothDeltaTime * 6f, 0f, 0f);
             }
         }
         else
         {
-            base.transform.localPosition = new Vector3(x, base.transform.localPosition.y, base.transform.localPosition.z);
+            transform.localPosition = new Vector3(x, transform.localPosition.y, transform.localPosition.z);
             this.X = -1f;
         }
     }
@@ -72,20 +72,20 @@ public class StarMove : MonoBehaviour
     /// </summary>
     private void MoveToY(float y)
     {
-        if (Mathf.Abs((float)(y - base.transform.localPosition.y)) > 0.15)
+        if (Mathf.Abs(y - transform.localPosition.y) > 0.15)
         {
-            if (base.transform.localPosition.y > y)
+            if (transform.localPosition.y > y)
             {
-                base.transform.localPosition -= new Vector3(0f, (float)(Time.smoothDeltaTime * 8f), 0f);
+                transform.localPosition -= new Vector3(0f, Time.smoothDeltaTime * 8f, 0f);
             }
-            else if (base.transform.localPosition.y < y)
+            else if (transform.localPosition.y < y)
             {
-                base.transform.localPosition += new Vector3(0f, (float)(Time.smoothDeltaTime * 8f), 0f);
+                transform.localPosition += new Vector3(0f, Time.smoothDeltaTime * 8f, 0f);
             }
         }
         else
         {
-            base.transform.localPosition = new Vector3(base.transform.localPosition.x, y, base.transform.localPosition.z);
+            transform.localPosition = new Vector3(transform.localPosition.x, y, transform.localPosition.z);
             this.Y = -1f;
         }
     }
