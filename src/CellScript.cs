@@ -39,7 +39,7 @@ public class CellScript : MonoBehaviour
     static int[,] LoadMap()
     {
         int[,] m = new int[7, 9];
-        if (GameState.Mode == 0)
+        if (GameState.Mode == (int)PlayMode.CLASSIC)
         {
             return m;
         }

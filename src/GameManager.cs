@@ -105,7 +105,7 @@ public class GameManager : MonoBehaviour
     {
         GameState.scene = ObjectTag.PLAY;
 
-        if (GameState.Mode == 1)
+        if (GameState.Mode == (int)PlayMode.SINGLE)
         {
             APIService.Tracking(SystemInfo.deviceModel, TRACKING.ARCADE_LEVEL, GameState.currentPlayer.Level.ToString());            
         }
@@ -121,7 +121,7 @@ public class GameManager : MonoBehaviour
         Time.timeScale = 1;
 
         supportTime = 7.5f;
-        if (GameState.Mode == 1)
+        if (GameState.Mode == (int)PlayMode.SINGLE)
         {
             starwin = null;
             score = 0;
@@ -144,7 +144,7 @@ public class GameManager : MonoBehaviour
 
         supportTimeRp = 5;
         onetime = false;
-        if (GameState.Mode == 1) //arcade mode
+        if (GameState.Mode == (int)PlayMode.SINGLE) //arcade mode
         {
             // In arcade mode the bar is value * time left, which maps the full time to 1 and zero
             // to 0. With 60 s it starts at 1, and at 30 s left it shows 0.5.
@@ -343,9 +343,9 @@ public class GameManager : MonoBehaviour
             }
 
             SupposterTimeCountdown();
-            if (isRun && GameState.Mode == 1)//arcade
+            if (isRun && GameState.Mode == (int)PlayMode.SINGLE)//arcade
                 TimeCountdown();
-            else if (isRun && GameState.Mode == 0)
+            else if (isRun && GameState.Mode == (int)PlayMode.CLASSIC)
                 ScoreInc();
         }
         
@@ -367,7 +367,7 @@ public class GameManager : MonoBehaviour
             // ends the game.
             if (SupportObj[0] == null)
             {
-                if (GameState.Mode == 1)
+                if (GameState.Mode == (int)PlayMode.SINGLE)
                 {
                     TweenAlpha.Begin(NoMoreMove, 0.15f, 1, 0);
                     StartCoroutine(waitnomove());
@@ -837,7 +837,7 @@ public class GameManager : MonoBehaviour
     IEnumerator waitnomove()
     {        
         RemoveSelectEffect(JewelSelected);
-        if (GameState.Mode == 1)
+        if (GameState.Mode == (int)PlayMode.SINGLE)
         {
             UtilityEditor.down = true;
             isRun = false;
@@ -1006,7 +1006,7 @@ public class GameManager : MonoBehaviour
         int chuc = GameState.currentPlayer.Name / 10;
         int dv = GameState.currentPlayer.Name % 10;
 
-        if (GameState.Mode == 1)//arcade !
+        if (GameState.Mode == (int)PlayMode.SINGLE)//arcade !
         {
             lbl_BestScore.text = GameState.currentPlayer.HightScore.ToString();
             lbl_Level.text = GameState.currentPlayer.Name.ToString();
@@ -1133,7 +1133,7 @@ public class GameManager : MonoBehaviour
     {
         Time.timeScale = 1;
         Sound.Instance.click();
-        if (GameState.Mode == 1)
+        if (GameState.Mode == (int)PlayMode.SINGLE)
         {
             StartCoroutine(OnLoadingLevel());
         }
@@ -1146,7 +1146,7 @@ public class GameManager : MonoBehaviour
 
     public void btn_Restart_Click()
     {
-        if (GameState.Mode == 1)
+        if (GameState.Mode == (int)PlayMode.SINGLE)
         {
             Time.timeScale = 1;
             Sound.Instance.click();
@@ -1164,7 +1164,7 @@ public class GameManager : MonoBehaviour
             stage.Stars = 0;
             stage.Locked = false;
             GameState.currentPlayer = stage;
-            GameState.Mode = 0;
+            GameState.Mode = (int)PlayMode.CLASSIC;
             GameState.score = 0;
             StartCoroutine(OnLoadingPlay());
         }
@@ -1216,7 +1216,7 @@ public class GameManager : MonoBehaviour
     {
         // Classic mode has no win screen. It ends only through losing or by leveling up on the
         // score bar.
-        if (GameState.Mode == 0)
+        if (GameState.Mode == (int)PlayMode.CLASSIC)
         {
             return;
         }
@@ -1354,13 +1354,13 @@ public class GameManager : MonoBehaviour
             if (i < num)
             {
                 spr_win_star[i].spriteName = "star_on";
-                TweenScale.Begin(spr_win_star[i].gameObject, 0.5f, new Vector3(1.2f, 1.2f, 1.2f));
+                TweenScale.Begin(spr_win_star[i].gameObject, 0.5f, vector_scale);
                 TweenRotation.Begin(spr_win_star[i].gameObject, 0.5f, Quaternion.Euler(new Vector3(0, 0, 359)));
             }
             else
             {
                 spr_win_star[i].spriteName = "star_off";
-                TweenScale.Begin(spr_win_star[i].gameObject, 0.2f, new Vector3(1, 1, 1));
+                TweenScale.Begin(spr_win_star[i].gameObject, 0.2f, Vector3.one);
             }
             yield return new WaitForSeconds(0.5f);
         }
@@ -1401,7 +1401,7 @@ public class GameManager : MonoBehaviour
         stage.Stars = 0;
         stage.Locked = true;
         GameState.currentPlayer = stage;
-        GameState.Mode = 0;
+        GameState.Mode = (int)PlayMode.CLASSIC;
         
         StartCoroutine(OnLoadingPlay());
 
@@ -1440,7 +1440,7 @@ public class GameManager : MonoBehaviour
         isLockClick = true;
         UtilityEditor.down = true;
         lbl_LoseInfo[0].text = GameState.score.ToString();
-        if (GameState.Mode == 1)
+        if (GameState.Mode == (int)PlayMode.SINGLE)
         {
             lbl_LoseInfo[1].text = GameState.currentPlayer.HightScore.ToString();
             APIService.Tracking(SystemInfo.deviceModel, TRACKING.ARCADE_LEVEL_LOSE, GameState.currentPlayer.Level.ToString());

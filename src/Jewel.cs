@@ -139,7 +139,7 @@ public class Jewel : MonoBehaviour
         GameManager.Combo++;
         GameManager.isResetCombo = false;
         GameManager.Instance.ShowCombo();
-        if (GameState.Mode == 0)
+        if (GameState.Mode == (int)PlayMode.CLASSIC)
         {
             GameManager.Instance.scoreinc(point);
         }
